@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Called when a control's value changes.
+/// </summary>
+public delegate void EZValueChangedDelegate( IUIObject obj );

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class EscapeBackChoiseControl : MonoBehaviour
+{
+
+    protected void Start()
+    {
+        useGUILayout = false;
+    }
+
+    protected void Update()
+    {
+		if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            print("back");
+            UIPanelManager parent = ComponentHelper.GetParentComponent<UIPanelManager>(this);
+            if (parent)
+            {
+                 parent.MoveBack();
+                
+            }
+           
+        }
+    }
+
+    protected void Execute()
+    {
+	    // Tracks "MainMenu" without a leading slash, unlike the other back handlers.
+	    GoogleAnaylitcs.pageView("MainMenu");
+	}
+}

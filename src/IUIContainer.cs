@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// UI object that owns child objects and can take drops.
+/// </summary>
+public interface IUIContainer : IEZDragDrop, IUIObject
+{
+    void AddChild(GameObject go);
+    void RemoveChild(GameObject go);
+    void AddSubject(GameObject go);
+    void RemoveSubject(GameObject go);
+}

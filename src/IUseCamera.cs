@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Object rendered through a chosen camera.
+/// </summary>
+public interface IUseCamera
+{
+    void SetCamera();
+    void SetCamera(Camera c);
+    Camera RenderCamera { set; get; }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Empty internal type with no members.
+/// </summary>
+internal class InternalMarker
+{
+	public InternalMarker()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QUARORIODateCheck : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+}
