@@ -54,7 +54,7 @@ public class AarkiManager : MonoBehaviour
 		TokenAds.ShowOffers ();
 	}
 	public static void showRemoveAdsWall ()
-	{}
+	{ showOfferWall (); }
 
     public static void getUserBalance()
     {

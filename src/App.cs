@@ -41,6 +41,7 @@ public class App : MonoBehaviour
             
             _sharedApp = this;
             DontDestroyOnLoad(this);
+            GSApp.LaunchCount++;
 			GoogleAnaylitcs.StartSession();
 			AndroidAdMob.isFullAdShowing = true;
 			PlayGameServices.init("YOUR_GOOGLE_PLAY_CLIENT_ID.apps.googleusercontent.com", true, true, true);

@@ -12,5 +12,6 @@ public class CallForAction : MonoBehaviour
 	
    private void showCallForAction()
     {
+        UIPanelManager.instance.BringIn(panel);
     }
 }

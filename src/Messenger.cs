@@ -56,3 +56,48 @@ public static class Messenger<T>
 		}
 	}
 }
+
+/// <summary>
+/// Listener table for events without an argument, with the same rules as Messenger&lt;T&gt;.
+/// </summary>
+public static class Messenger
+{
+	private static Dictionary<string, Delegate> eventTable = new Dictionary<string, Delegate>();
+
+	public static void AddListener(string eventType, Action handler)
+	{
+		lock (eventTable) {
+			if (!eventTable.ContainsKey(eventType))
+			{
+				eventTable.Add(eventType, null);
+			}
+			eventTable[eventType] = (Action)eventTable[eventType] + handler;
+		}
+	}
+
+	public static void RemoveListener(string eventType, Action handler)
+	{
+		lock (eventTable) {
+			if (eventTable.ContainsKey(eventType))
+			{
+				eventTable[eventType] = (Action)eventTable[eventType] - handler;
+				if (eventTable[eventType] == null)
+				{
+					eventTable.Remove(eventType);
+				}
+			}
+		}
+	}
+
+	public static void Invoke(string eventType)
+	{
+		Delegate d;
+		if (eventTable.TryGetValue(eventType, out d))
+		{
+			Action callback = d as Action;
+			if (callback != null) {
+				callback();
+			}
+		}
+	}
+}
