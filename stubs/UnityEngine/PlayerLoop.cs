@@ -60,6 +60,10 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// Live objects go with OnDisable/OnDestroy first, so scripts drop their static listeners.
+			foreach (GameObject g in objects.ToArray())
+				if (g.transform.parentTransform == null)
+					DestroyNow(g, true);
 			List<Object> all = new List<Object>(objects);
 			all.AddRange(assets);
 			foreach (Object o in all) {
@@ -191,6 +195,17 @@ namespace UnityEngine
 			Each("OnGUI");
 			ResumeCoroutines(c => c.wait is WaitForEndOfFrame);
 			ParticleAnimator.Tick();
+			RunDestroys();
+			inFrame = false;
+			if (pendingLevel != null) {
+				string level = pendingLevel;
+				pendingLevel = null;
+				Load(level);
+			}
+		}
+
+		static void RunDestroys()
+		{
 			for (int guard = 0; guard < 100; guard++) {
 				List<KeyValuePair<Object, double>> due = destroys.FindAll(d => d.Value <= time + 1e-6);
 				if (due.Count == 0)
@@ -198,12 +213,6 @@ namespace UnityEngine
 				destroys.RemoveAll(d => d.Value <= time + 1e-6);
 				foreach (KeyValuePair<Object, double> d in due)
 					DestroyNow(d.Key, true);
-			}
-			inFrame = false;
-			if (pendingLevel != null) {
-				string level = pendingLevel;
-				pendingLevel = null;
-				Load(level);
 			}
 		}
 
@@ -501,6 +510,8 @@ namespace UnityEngine
 				Run(() => defaultScene(name));
 			else
 				Write("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+			// What the new scene destroyed while waking goes before its first Start, as in Unity.
+			RunDestroys();
 			foreach (AsyncOperation op in loadOps)
 				op.done = true;
 			loadOps.Clear();
