@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
 		App.isRestart = App.showPurchase = App.showCallForAction = false;
 		App.numberOfFinishedLevels = App.numberOfDeath = App.numberOfDeathInLevel = 0;
 		FullScreenAd.finishCount = 0;
+		AarkiManager.checkBalanace = false;
+		App.CurrentPackageIndex = 0;
 		FullScreenAd.isShowingFullScreenAd = true;
 		SetStatic(typeof(FullScreenAd), "AdInfos", null);
 		SetStatic(typeof(FullScreenAd), "index", 0);

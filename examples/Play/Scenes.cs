@@ -85,6 +85,7 @@ public static class Scenes
 	{
 		GameObject go = Make(name, manager);
 		go.AddComponent<Deactivated>();
+		go.AddComponent<Localized>();
 		return go.AddComponent<UIPanel>();
 	}
 
@@ -171,7 +172,6 @@ public static class Scenes
 	{
 		Gui gui = Make<Gui>("Gui", null);
 		gui.gameObject.layer = Const.Gui;
-		gui.gameObject.AddComponent<Localized>();
 		Transform root = gui.transform;
 		gui.guiCamera = Make<Camera>("GuiCamera", root, 0, 0, -10);
 		gui.guiCamera.orthographic = true;

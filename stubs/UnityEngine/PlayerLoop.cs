@@ -236,8 +236,13 @@ namespace UnityEngine
 
 		static void Each(string message)
 		{
-			foreach (Behaviour b in behaviours.ToArray())
+			// Behaviours that come alive during the pass get the message from the next frame on.
+			List<MonoBehaviour> live = new List<MonoBehaviour>();
+			foreach (Behaviour b in behaviours)
 				if (b is MonoBehaviour m && m.started && m.running && !m.destroyed && Messages.Has(m, message))
+					live.Add(m);
+			foreach (MonoBehaviour m in live)
+				if (m.running && !m.destroyed)
 					Messages.Call(m, message);
 		}
 
