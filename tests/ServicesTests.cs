@@ -32,7 +32,7 @@ public class ServicesTests : GameTest
 	public void FullScreenAdsFollowTheCountryTableEveryOtherReturnWithFallbacksAndFreeGames()
 	{
 		LocalServer.Reply("geoplugin", Geo);
-		LocalServer.Reply("TX2Free.txt", "DE+applovin+mobilecore+startapp+leadbolt*XX+admob+admob+admob+admob");
+		LocalServer.Reply(InterAdCheck.serviceUrl, "DE+applovin+mobilecore+startapp+leadbolt*XX+admob+admob+admob+admob");
 		StartToMenu();
 		Assert.True(Ride.Run(() => PlayerPrefs.GetString("ServerAnswer").StartsWith("DE+") && PlayerPrefs.GetString("CountryCode") == "DE", 100));
 		// Back from the start's ad, then: an ad (turn 1), back from it, no ad (odd count), an ad (turn 2).
