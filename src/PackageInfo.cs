@@ -60,7 +60,7 @@ public class PackageInfo
         }
         set
         {
-            int temp = downloadCountIndex + value;            
+            int temp = value;            
             Debug.Log("********************* Set DownloadCount to " + temp);            
             PlayerPrefs.SetInt(androidID + "DownloadCount", temp);			
             PlayerPrefs.Save();

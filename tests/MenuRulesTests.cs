@@ -61,13 +61,15 @@ public class MenuRulesTests : GameTest
 	}
 
 	[Fact]
-	public void DownloadCountAddsToTheStoredCountAndPassedLevelStartsAtTheOpenLevels()
+	public void DownloadCountIsTheBalanceGivenAndPassedLevelStartsAtTheOpenLevels()
 	{
 		PackageInfo package = Package();
 		Assert.Equal(5, package.DownloadCount);
-		package.DownloadCount = 3;
-		Assert.Equal(8, package.DownloadCount);
-		package.DownloadCount = 2; // adds to the stored 3, not to the total 8
+		for (int read = 0; read < 3; read++) {
+			package.DownloadCount = 3; // the same balance read again unlocks no more
+			Assert.Equal(8, package.DownloadCount);
+		}
+		package.DownloadCount = 5;
 		Assert.Equal(10, package.DownloadCount);
 		package.PassedLevel = 2;
 		Assert.Equal(4, package.PassedLevel);
