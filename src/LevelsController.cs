@@ -41,6 +41,7 @@ public class LevelsController : MonoBehaviour {
 			Destroy(button.gameObject);
 		}
 		
+		page = Mathf.Max(0, Mathf.Min(page, pagesCount - 1));
 		prevButton.controlIsEnabled = page > 0;
 		nextButton.controlIsEnabled = page < pagesCount-1;
 

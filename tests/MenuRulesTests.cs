@@ -78,6 +78,33 @@ public class MenuRulesTests : GameTest
 	}
 
 	[Fact]
+	public void LevelsPageStaysWithinTheOpenedPackagesPages()
+	{
+		StartToMenu();
+		PackageInfo big = ProductInfo.Instance.packages[0];
+		ProductInfo.Instance.packages = new[] { big, new PackageInfo { name = "Small", androidID = "small",
+			demoLevelCount = 5, levels = new[] { big.levels[0], big.levels[1] } } };
+		Ride.Tap("Play");
+		Ride.Frames(10);
+		OpenPackage(0);
+		Ride.Tap("Next");
+		Ride.Frames(10);
+		UIPanelManager.instance.MoveBack();
+		Ride.Frames(10);
+		OpenPackage(1);
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(LevelButton)).Length);
+		Assert.False(Ride.Button("Prev").controlIsEnabled);
+	}
+
+	static void OpenPackage(int index)
+	{
+		UnityEngine.Object button = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(PackageButton)),
+			found => ((PackageButton)found).packageIndex == index);
+		Ride.Tap(((PackageButton)button).GetComponent<UIButton>());
+		Ride.Frames(10);
+	}
+
+	[Fact]
 	public void EffectsAndMusicAreStoredInvertedSoTheyDefaultOnButtonsDefaultOff()
 	{
 		Assert.True(UserPrefs.Effects);
