@@ -45,11 +45,15 @@ public class MenuTests : GameTest
 		Assert.Single(PlayerLoop.Log.FindAll(line => line.Contains("startSession")));
 		Assert.True(Logged("PlayGameServices.init("));
 		Assert.Equal(1, GSApp.LaunchCount);
-		// No billing, a demo with ads: billing and not-billing objects go, the demo's buttons stay.
+		// No billing, a demo with ads, Android: billing, not-billing and the iPhone's store objects go, the demo's stay.
+		Assert.Null(Object.FindObjectOfType(typeof(AndroidInApp)));
+		Assert.Null(Object.FindObjectOfType(typeof(AppleStoreKit)));
 		Assert.Null(Object.FindObjectOfType(typeof(BillingObject)));
 		Assert.Null(Object.FindObjectOfType(typeof(NotBillingObject)));
 		Assert.NotNull(Object.FindObjectOfType(typeof(DemoContainer)));
 		Assert.NotNull(Object.FindObjectOfType(typeof(FullGameButtonMainMenu)));
+		// The dialogs were moved one unit towards the gui camera.
+		Assert.Equal(-1f, YesNoPanel.Find().panel.transform.position.z);
 		Launch();
 		Assert.Equal(2, GSApp.LaunchCount);
 	}
@@ -58,8 +62,19 @@ public class MenuTests : GameTest
 	public void BackKeysMoveBackButtonsTrackPagesAndEscapeQuitsOnYes()
 	{
 		StartToMenu();
-		Ride.Tap("Options");
-		Assert.True(Logged("trackPageView, /MainMenu/Options)"));
+		foreach (string[] page in new[] { new[] { "Options", "Options" }, new[] { "Info", "Info" }, new[] { "GetMoreGames", "QUARORIO" } }) {
+			Ride.Tap(page[0]);
+			Assert.Equal(page[1], Ride.Panel());
+			Assert.True(Logged("trackPageView, /MainMenu/" + page[1] + ")"));
+			PlayerLoop.Log.Clear();
+			Ride.Tap("Back");
+			Assert.Equal("MainMenu", Ride.Panel());
+			Assert.True(Logged(page[1] + " back gui button") && Logged("trackPageView, /MainMenu)"));
+			Ride.Tap(page[0]);
+			Press(KeyCode.Escape);
+			Assert.Equal("MainMenu", Ride.Panel());
+			Assert.True(Logged(page[1] + " back android button"));
+		}
 		Ride.Tap("Play");
 		PlayerLoop.Log.Clear();
 		Press(KeyCode.Escape);
@@ -99,6 +114,11 @@ public class MenuTests : GameTest
 		Ride.Tap(last.GetComponent<UIButton>());
 		Assert.Equal("Levels", Ride.Panel());
 		Assert.Equal(4, App.CurrentPackageIndex);
+		Ride.Tap("Back");
+		Assert.Equal("Packages", Ride.Panel());
+		Assert.True(Logged("Levels back gui button"));
+		Press(KeyCode.Escape);
+		Assert.Equal("MainMenu", Ride.Panel());
 	}
 
 	[Fact]
@@ -152,6 +172,7 @@ public class MenuTests : GameTest
 	public void EscapeOrLostFocusPausesContinueResumesRestartReloadsExitShowsAnAd()
 	{
 		StartLevel(0);
+		Assert.Equal("Level 1", GameObject.Find("LevelLabel").GetComponent<SpriteText>().Text);
 		Press(KeyCode.Escape);
 		Assert.Equal("GamePause", Ride.Panel());
 		Assert.Equal(0f, Time.timeScale);
@@ -186,8 +207,7 @@ public class MenuTests : GameTest
 
 		AudioSource engine = Array.Find(((Engine)Object.FindObjectOfType(typeof(Engine))).GetComponents<AudioSource>(),
 			source => source.clip && source.clip.name.StartsWith("gear"));
-		AudioSource muted = new GameObject("Muted").AddComponent<AudioSource>();
-		muted.gameObject.AddComponent<EffectsMute>();
+		AudioSource muted = ((EffectsMute)Object.FindObjectOfType(typeof(EffectsMute))).audio;
 		Effects.PlayClipAtPoint(new AudioClip("heard"), Vector3.zero);
 		Assert.NotNull(GameObject.Find("One shot audio"));
 		Ride.Frames(60);

@@ -42,12 +42,16 @@ public class ServicesTests : GameTest
 		Assert.Equal(1, Count("StartAppWrapper.showAd()"));
 		Assert.Equal(3, PlayerPrefs.GetInt("focusCount"));
 
-		GameObject facebook = Live<FacebookAdManager>("FacebookAdManager").gameObject;
+		// The Facebook ad plugin calls the scene's object by its name.
+		GameObject facebook = GameObject.Find("FacebookAdManager");
 		facebook.SendMessage("showDefaultBanner", "no fill");
 		facebook.SendMessage("showDefaultFullScreen", "no fill");
+		facebook.SendMessage("logFacebook", "loaded");
 		Assert.True(Logged("AdMobAndroid.createBanner(ADS_FACEBOOK, BOTTOM_CENTER)"));
 		Assert.Equal(2, Count("StartAppWrapper.showAd()"));
-		Ride.Tap(LiveButton<AppiaQUARORIO>("FreeGames"));
+		Assert.True(Logged("logFacebook loaded"));
+		Ride.Tap("GetMoreGames");
+		Ride.Tap("FreeGames");
 		Assert.True(Logged("MobilecoreAndroid.RunOneOffer()"));
 	}
 
@@ -159,7 +163,12 @@ public class ServicesTests : GameTest
 		Ride.Tap("RemoveAds");
 		Assert.Equal("MainMenu", Ride.Panel());
 		Assert.Equal(2, Count("TokenAds.ShowOffers()"));
-		UIButton locked = LiveButton<UnlockLvlButton>("UnlockLvl");
+
+		Ride.Tap("Play");
+		Ride.Frames(10);
+		// The lock on a level past the downloaded ones asks to unlock.
+		Object level = System.Array.Find(Object.FindObjectsOfType(typeof(LevelButton)), b => ((LevelButton)b).levelIndex == pack.DownloadCount + 1);
+		UIButton locked = ((LevelButton)level).lockObject.GetComponent<UIButton>();
 		Ride.Tap(locked);
 		Assert.Equal("BuyFree", Ride.Panel());
 		Ride.Tap("Yes");
@@ -167,8 +176,6 @@ public class ServicesTests : GameTest
 		Ride.Tap(locked);
 		Ride.Tap("No");
 		Assert.Equal(1, Count("OpenURL market://details?id="));
-
-		Ride.Tap("Play");
 		Ride.Tap("UnlockForFree");
 		Ride.Tap("Yes");
 		Assert.Equal("Levels", Ride.Panel());
@@ -182,12 +189,11 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void PurchaseEventsSetThePackageAndTellThePlayer()
 	{
+		ProductInfo.Instance.isBilling = true;
 		StartToMenu();
+		ProductInfo.Instance.isBilling = false;
 		PackageInfo pack = App.CurrentPackage;
 		MessageBox box = MessageBox.Find();
-		ProductInfo.Instance.isBilling = true;
-		Live<AndroidInApp>("AndroidInApp");
-		Ride.Frame();
 		IABAndroidManager.RaisePurchaseSucceeded(pack.androidID);
 		Assert.True(pack.Purchased);
 		Assert.Equal("MessageBox", Ride.Panel());
@@ -203,32 +209,33 @@ public class ServicesTests : GameTest
 			Assert.Equal("Your purchase has been " + texts[i] + ".", box.text.Text);
 			Ride.Tap("OK");
 		}
-		ProductInfo.Instance.isBilling = false;
-		AndroidInApp unused = Live<AndroidInApp>("AndroidInApp");
-		Ride.Frame();
-		Assert.True(unused == null);
 	}
 
 	[Fact]
 	public void PlayGamesSignInRevealsTheHighScoreButtonAndTheLeaderboard()
 	{
 		StartToMenu();
-		UIButton board = LiveButton<ShowLeaderBoard>("Board");
-		Ride.Tap("HighScore");
-		Ride.Tap(board);
-		Assert.Equal(1, Count("PlayGameServices.authenticate()"));
-		Assert.Equal(0, Count("PlayGameServices.showLeaderboard"));
-		PlayGameServices.Reset();
 		Vector3 away = new Vector3(1000, -1000, 1000);
 		Assert.Equal(away, Ride.Button("HighScore").transform.localPosition);
 		Ride.Tap("GPlus");
-		Assert.Equal(2, Count("PlayGameServices.authenticate()"));
+		Assert.Equal(1, Count("PlayGameServices.authenticate()"));
 		PlayerLoop.Seconds(5);
 		Assert.Equal(away, Ride.Button("GPlus").transform.localPosition);
 		Assert.NotEqual(away, Ride.Button("HighScore").transform.localPosition);
 		Ride.Tap("HighScore");
-		Ride.Tap(board);
-		Assert.Equal(2, Count("PlayGameServices.showLeaderboard(YOUR_LEADERBOARD_ID, GPGLeaderboardTimeScopeAllTime)"));
+		Assert.Equal(1, Count("PlayGameServices.showLeaderboard(YOUR_LEADERBOARD_ID, GPGLeaderboardTimeScopeAllTime)"));
+
+		// The finish screen's leaderboard button signs in first when signed out.
+		PlayGameServices.Reset();
+		App.LoadLevel(0);
+		Assert.True(Ride.Run(() => Ride.Panel() == "Game" && Controller.sharedController, 500));
+		PlayerLoop.KeyDown(KeyCode.Space);
+		Assert.True(Ride.Run(() => Ride.Panel() == "Finish", 1500));
+		PlayerLoop.KeyUp(KeyCode.Space);
+		Ride.Tap("Leaderboard");
+		Assert.Equal(2, Count("PlayGameServices.authenticate()"));
+		Ride.Tap("Leaderboard");
+		Assert.Equal(2, Count("PlayGameServices.showLeaderboard("));
 	}
 
 	[Fact]
@@ -242,8 +249,7 @@ public class ServicesTests : GameTest
 			return; // the phone's path cannot be made here
 		}
 		try {
-			Live<WriteGameToSD>("WriteGameToSD");
-			Ride.Frame();
+			StartToMenu();
 			PlayerLoop.Quit();
 			Assert.Equal("Game saved", File.ReadAllText(dir + "/save"));
 		} finally {
@@ -254,28 +260,27 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void ExtrasShowDeviceAndBalanceOpenLinksAndPassMessages()
 	{
+		StartToMenu();
+		Ride.Tap("GetMoreGames");
+		Ride.Tap("HillClimber");
+		Assert.True(Logged("OpenURL market://details?id=com.example.hillclimber"));
+		Assert.True(Logged("HillClimber QUARORIO"));
+		Ride.Tap("Back");
+		Ride.Tap("Info");
+		Ride.Tap("Facebook");
+		Assert.True(Logged("OpenURL http://m.facebook.com/"));
+
+		// The developer's screens, each a scene of its own.
 		SystemInfo.deviceModel = "Phone Q7";
-		TokenAds.Balance = 12;
-		GameObject root = Scenes.Make("Extras", null);
-		root.AddComponent<SysInfo>();
-		root.AddComponent<TokenAdsSample>();
-		root.AddComponent<FacebookAdManager>();
-		Scenes.Button<GameLinkButton>("Link", root.transform, "Execute").GetComponent<GameLinkButton>().androidID = "com.example.other";
-		Scenes.Button<FaceBookButton>("Facebook", root.transform, "Execute");
-		MessageSender sender = Scenes.Button<MessageSender>("Send", root.transform, "Execute").GetComponent<MessageSender>();
-		sender.methodName = "logFacebook";
-		sender.value = "sent up";
-		root.SetActiveRecursively(true);
-		PlayerLoop.Click("TokenAds.GetPoints");
+		Application.LoadLevel("SysInfo");
 		Ride.Frame();
 		Assert.Contains("Device model:Phone Q7", PlayerLoop.Labels);
+		TokenAds.Balance = 12;
+		Application.LoadLevel("TokenAdsSample");
+		Ride.Frame();
+		PlayerLoop.Click("TokenAds.GetPoints");
+		Ride.Frames(2);
 		Assert.Contains("12", PlayerLoop.Labels);
-		Ride.Tap("Link");
-		Ride.Tap("Facebook");
-		Ride.Tap("Send");
-		Assert.True(Logged("OpenURL market://details?id=com.example.other"));
-		Assert.True(Logged("OpenURL http://m.facebook.com/"));
-		Assert.True(Logged("logFacebook sent up"));
 		LeadBolt.showOfferWall();
 		Assert.True(Logged("AndroidJavaObject com.unity.wrapper.LeadBoltUnity.Call(loadAd, YOUR_LEADBOLT_OFFERWALL_SECTION_ID)"));
 	}

@@ -15,6 +15,9 @@ public static class Scenes
 	{
 		PlayerLoop.RegisterScene("Loader", LoaderScene);
 		PlayerLoop.RegisterScene(ProductInfo.Instance.mainScene, MenuScene);
+		// Screens a developer opens with Application.LoadLevel, not reached from the menu.
+		PlayerLoop.RegisterScene("SysInfo", () => DeveloperScreen<SysInfo>());
+		PlayerLoop.RegisterScene("TokenAdsSample", () => DeveloperScreen<TokenAdsSample>());
 		PlayerLoop.RegisterDefaultScene(LevelScene);
 		RiderBikePrefab();
 		Asset(Make<App>("App", null), "App");
@@ -64,12 +67,53 @@ public static class Scenes
 	/// An EZ GUI button with a label that calls target.method when tapped.
 	public static UIButton Button(string name, Transform parent, MonoBehaviour target, string method)
 	{
-		UIButton button = Make<UIButton>(name, parent);
+		return Control<UIButton>(name, parent, target, method);
+	}
+
+	static B Control<B>(string name, Transform parent, MonoBehaviour target, string method) where B : UIButton
+	{
+		B button = Make<B>(name, parent);
 		button.spriteText = Make<SpriteText>("Label", button.transform);
 		button.Text = name;
 		button.scriptWithMethodToInvoke = target;
 		button.methodToInvoke = method;
 		return button;
+	}
+
+	/// An EZ GUI page button: calls target.method when tapped, then brings in the page, or moves back without one.
+	static UIBtnChangePanel PageButton(string name, Transform parent, MonoBehaviour target, string method, string page = null)
+	{
+		UIBtnChangePanel button = Control<UIBtnChangePanel>(name, parent, target, method);
+		button.changeType = page == null ? UIBtnChangePanel.CHANGE_TYPE.MOVE_BACK : UIBtnChangePanel.CHANGE_TYPE.BRING_IN;
+		button.panel = page;
+		return button;
+	}
+
+	static UIBtnChangePanel PageButton<T>(string name, Transform parent, string page) where T : MonoBehaviour
+	{
+		UIBtnChangePanel button = PageButton(name, parent, null, "Execute", page);
+		button.scriptWithMethodToInvoke = button.gameObject.AddComponent<T>();
+		return button;
+	}
+
+	/// The Back button of a page: moves back, calling the page's back script (EscapeBack* with Execute) if it has one.
+	static void Back(Component page, MonoBehaviour back = null)
+	{
+		PageButton("Back", page.transform, back, back ? "Execute" : null);
+	}
+
+	/// Next or Prev: a MessageSender sends its name up to the page's controller.
+	static UIButton Sender(string name, Transform parent)
+	{
+		UIButton button = Button<MessageSender>(name, parent, "Execute");
+		button.GetComponent<MessageSender>().methodName = name;
+		return button;
+	}
+
+	/// Arrow-key focus for the panel's buttons (kept on keyboard phones only).
+	static void Focus(Component panel)
+	{
+		panel.gameObject.AddComponent<XPPanel>().selectClip = new AudioClip("select", 0.2f);
 	}
 
 	/// A button whose own script T (added to it) takes the tap.
@@ -135,6 +179,7 @@ public static class Scenes
 		loader.bar = Make<UIProgressBar>("Bar", loader.transform, 0, -40);
 		loader.text = Text("Text", loader.transform, "Download levels...");
 		loader.message = Text("Message", loader.transform, "The first start downloads the levels, please wait.");
+		Make<AndroidInApp>("AndroidInApp", null);
 		Wake();
 	}
 	#endregion
@@ -164,6 +209,9 @@ public static class Scenes
 		listener.levelsUnlockForFree = levelsUnlock;
 		Make<FullScreenAd>("FullScreenAd", null);
 		Make<popup>("popup", null);
+		// The Facebook ad plugin calls this object's methods by its name.
+		Make<FacebookAdManager>("FacebookAdManager", null);
+		Make<WriteGameToSD>("WriteGameToSD", null);
 		Wake();
 	}
 
@@ -189,26 +237,35 @@ public static class Scenes
 
 		// Main menu
 		Transform main = Panel("MainMenu", m).transform;
+		Focus(main);
 		Button<PlayButton>("Play", main, "Execute");
-		foreach (string name in new[] { "Options", "Info", "Scores" })
-			Button<ButtonTrack>(name, main, "Execute");
-		Button<ButtonTrack>("GetMoreGames", main, "Execute").gameObject.AddComponent<GetMoreGamesButton>();
+		PageButton<ButtonTrack>("Options", main, "Options");
+		PageButton<ButtonTrack>("Info", main, "Info");
+		PageButton<ButtonTrack>("GetMoreGames", main, "QUARORIO").gameObject.AddComponent<GetMoreGamesButton>();
+		Button<ButtonTrack>("Scores", main, "Execute");
 		Button<EscapeQuit>("Quit", main, "Execute");
 		Button<GPlusButton>("GPlus", main, "Execute");
 		Button<HighScoreButton>("HighScore", main, "Execute");
+		Make<AppleStoreKit>("AppleStoreKit", main);
 		Make<BillingObject>("Billing", main);
 		Make<NotBillingObject>("NotBilling", main);
 		Transform demo = Make<DemoContainer>("Demo", main).transform;
 		mainUnlock = Button<UnlockLevelsButton>("UnlockForFree", demo, "Execute");
 		Button<RemoveAdsButton>("RemoveAds", demo, "Execute");
 		Button<FullGameButtonMainMenu>("FullGame", demo, "Execute");
+		// One column, top to bottom, as the arrow keys go through it.
+		float y = 120;
+		foreach (UIButton button in main.GetComponentsInChildren<UIButton>(true))
+			button.transform.localPosition = new Vector3(0, y -= 24, 0);
 
 		// Packages
 		UIPanel packages = Panel("Packages", m);
 		PackagesController packs = packages.gameObject.AddComponent<PackagesController>();
-		packs.nextButton = Button("Next", packages.transform, packs, "Next");
-		packs.prevButton = Button("Prev", packages.transform, packs, "Prev");
-		Button("Back", packages.transform, manager, "MoveBack");
+		packages.gameObject.AddComponent<EscapeBack>();
+		Focus(packages);
+		packs.nextButton = Sender("Next", packages.transform);
+		packs.prevButton = Sender("Prev", packages.transform);
+		Back(packages);
 		UIButton packageButton = Button<PackageButton>("PackageButton", null, "OnPressed");
 		packageButton.GetComponent<PackageButton>().lockObject = Make("Lock", packageButton.transform);
 		packs.packageButtonSource = Asset(packageButton);
@@ -216,10 +273,10 @@ public static class Scenes
 		// Levels
 		UIPanel levels = Panel("Levels", m);
 		LevelsController levelsController = levels.gameObject.AddComponent<LevelsController>();
-		levels.gameObject.AddComponent<EscapeBackLevels>();
-		levelsController.nextButton = Button("Next", levels.transform, levelsController, "Next");
-		levelsController.prevButton = Button("Prev", levels.transform, levelsController, "Prev");
-		Button("Back", levels.transform, manager, "MoveBack");
+		Focus(levels);
+		levelsController.nextButton = Sender("Next", levels.transform);
+		levelsController.prevButton = Sender("Prev", levels.transform);
+		Back(levels, levels.gameObject.AddComponent<EscapeBackLevels>());
 		Button<FullGameButton>("FullGame", levels.transform, "Execute");
 		levelsUnlock = Button<UnlockLevelsButtonLevels>("UnlockForFree", levels.transform, "Execute");
 		UIButton levelButton = Button<LevelButton>("LevelButton", null, "OnPressed");
@@ -229,7 +286,7 @@ public static class Scenes
 			Shape("Star3", levelButton.transform, 12, -14) };
 		level.takenMaterial = new Material();
 		level.untakenMaterial = new Material();
-		level.lockObject = Make("Lock", levelButton.transform);
+		level.lockObject = Button<UnlockLvlButton>("Lock", levelButton.transform, "Execute").gameObject;
 		levelsController.levelButtonSource = Asset(levelButton);
 
 		// In game
@@ -273,6 +330,7 @@ public static class Scenes
 		Button("Next", finishPanel.transform, finish, "Next");
 		Button("Restart", finishPanel.transform, finish, "Restart");
 		Button("Exit", finishPanel.transform, finish, "Exit");
+		Button<ShowLeaderBoard>("Leaderboard", finishPanel.transform, "Execute");
 
 		// Dialogs
 		YesNoPanel yesNo = dialogs.AddComponent<YesNoPanel>();
@@ -283,7 +341,7 @@ public static class Scenes
 
 		BuyFreePanel buyFree = dialogs.AddComponent<BuyFreePanel>();
 		buyFree.panel = Panel("BuyFree", m);
-		buyFree.panel.gameObject.AddComponent<EscapeBackLvlLevels>();
+		Back(buyFree.panel, buyFree.panel.gameObject.AddComponent<EscapeBackLvlLevels>());
 		buyFree.text = Text("Text", buyFree.panel.transform);
 		Button("Yes", buyFree.panel.transform, buyFree, "Yes");
 		Button("No", buyFree.panel.transform, buyFree, "No");
@@ -291,7 +349,7 @@ public static class Scenes
 
 		BuyFreeMainMenuPanel buyFreeMain = dialogs.AddComponent<BuyFreeMainMenuPanel>();
 		buyFreeMain.panel = Panel("BuyFreeMainMenu", m);
-		buyFreeMain.panel.gameObject.AddComponent<EscapeBackLvlMainMenu>();
+		Back(buyFreeMain.panel, buyFreeMain.panel.gameObject.AddComponent<EscapeBackLvlMainMenu>());
 		buyFreeMain.text = Text("Text", buyFreeMain.panel.transform);
 		Button("Yes", buyFreeMain.panel.transform, buyFreeMain, "Yes");
 		Button("No", buyFreeMain.panel.transform, buyFreeMain, "No");
@@ -311,13 +369,14 @@ public static class Scenes
 
 		UIPanel callForAction = Panel("CallForAction", m);
 		callForAction.gameObject.AddComponent<CallForAction>().panel = callForAction;
+		callForAction.gameObject.AddComponent<EscapeBack>();
 		Button<FullGameButton>("FullGame", callForAction.transform, "Execute");
-		Button("Back", callForAction.transform, manager, "MoveBack");
+		Back(callForAction);
 
 		// First start prompts: the control choice, the rate prompt and the house ad.
 		ChoiseControl choise = dialogs.AddComponent<ChoiseControl>();
 		choise.panel = Panel("ChoiseControl", m);
-		choise.panel.gameObject.AddComponent<EscapeBackChoiseControl>();
+		Back(choise.panel, choise.panel.gameObject.AddComponent<EscapeBackChoiseControl>());
 		Button("Tilt", choise.panel.transform, choise, "Tilt");
 		Button("Buttons", choise.panel.transform, choise, "Buttons");
 		choise.panelRateUs = Panel("RateUs", m);
@@ -334,12 +393,33 @@ public static class Scenes
 		Button("NoThanks", adPanel.transform, ad, "NoThanks");
 		Button("Cancel", adPanel.transform, ad, "Cancel");
 
+		// The dialogs sit one unit nearer the gui camera than the pages.
+		MovePanels move = manager.gameObject.AddComponent<MovePanels>();
+		move.panels = new[] { yesNo.panel, buyFree.panel, buyFreeMain.panel, messageBox.panel, imageQuestion.panel };
+		move.translation = new Vector3(0, 0, -1);
+
 		// Pages reached from the main menu, each with its back key.
-		foreach (Type back in new[] { typeof(EscapeBackInfo), typeof(EscapeBackOptions), typeof(EscapeBackQUARORIO) }) {
-			UIPanel page = Panel(back.Name.Substring("EscapeBack".Length), m);
-			page.gameObject.AddComponent(back);
-			Button("Back", page.transform, manager, "MoveBack");
-		}
+		Transform info = MenuPage<EscapeBackInfo>("Info", m);
+		Button<FaceBookButton>("Facebook", info, "Execute");
+		MenuPage<EscapeBackOptions>("Options", m);
+		Transform more = MenuPage<EscapeBackQUARORIO>("QUARORIO", m);
+		GameLink("RallyCross", "com.example.rallycross", more);
+		GameLink("HillClimber", "com.example.hillclimber", more);
+		Button<AppiaQUARORIO>("FreeGames", more, "Execute");
+	}
+
+	static Transform MenuPage<T>(string name, Transform manager) where T : MonoBehaviour
+	{
+		UIPanel page = Panel(name, manager);
+		Back(page, page.gameObject.AddComponent<T>());
+		return page.transform;
+	}
+
+	static void GameLink(string name, string androidID, Transform page)
+	{
+		GameLinkButton link = Button<GameLinkButton>(name, page, "Execute").GetComponent<GameLinkButton>();
+		link.name = name;
+		link.androidID = androidID;
 	}
 
 	/// The on-screen controls: colliders in front of the gui camera that Controller hits with touch rays.
@@ -359,6 +439,15 @@ public static class Scenes
 	}
 	#endregion
 
+	#region Developer screens
+	static void DeveloperScreen<T>() where T : MonoBehaviour
+	{
+		MainCamera(0, 0, -10);
+		Make<T>(typeof(T).Name, null);
+		Wake();
+	}
+	#endregion
+
 	#region Level
 	/// Any level: the start line at z=0, a bonus at 30, a checkpoint at 60, the finish at 100, on flat land.
 	static void LevelScene(string name)
@@ -368,6 +457,8 @@ public static class Scenes
 		controller.music = new AudioClip(name + " music", 60f);
 		controller.tapSource = controller.gameObject.AddComponent<AudioSource>();
 		controller.selectClip = new AudioClip("select", 0.2f);
+		controller.gameObject.AddComponent<EffectsMute>();
+		Make<SpriteText>("LevelLabel", null, 0, 3).gameObject.AddComponent<LevelLabel>();
 
 		BoxCollider land = Make<BoxCollider>("Land", null, 0, -0.5f, 50);
 		land.gameObject.layer = Const.Land;

@@ -79,12 +79,16 @@ public class AutoSpriteControlBase : SpriteRoot
 
 	public virtual void OnInput(POINTER_INFO ptr)
 	{
-		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP && ptr.evt != POINTER_INFO.INPUT_EVENT.PRESS)
-			return;
-		if (!enabled || !gameObject.activeInHierarchy || !m_controlIsEnabled)
-			return;
-		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
+		if (Accepts(ptr) && scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
 			scriptWithMethodToInvoke.Invoke(methodToInvoke, 0f);
+	}
+
+	/// A tap or press on the enabled, live control.
+	protected bool Accepts(POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP && ptr.evt != POINTER_INFO.INPUT_EVENT.PRESS)
+			return false;
+		return enabled && gameObject.activeInHierarchy && m_controlIsEnabled;
 	}
 }
 
@@ -95,6 +99,32 @@ public class UIButton : AutoSpriteControlBase
 	public void SetControlState(CONTROL_STATE s)
 	{
 		controlIsEnabled = s != CONTROL_STATE.DISABLED;
+	}
+}
+
+/// A button that changes the page of the panel manager when tapped, after calling its method like any button (the
+/// change hides the button's own panel).
+public class UIBtnChangePanel : UIButton
+{
+	public enum CHANGE_TYPE { BRING_IN, MOVE_BACK }
+
+	public CHANGE_TYPE changeType;
+	public string panel = "";
+
+	public override void OnInput(POINTER_INFO ptr)
+	{
+		if (!Accepts(ptr))
+			return;
+		base.OnInput(ptr);
+		Invoke("ChangePanel", 0f);
+	}
+
+	void ChangePanel()
+	{
+		if (changeType == CHANGE_TYPE.MOVE_BACK)
+			UIPanelManager.instance.MoveBack();
+		else
+			UIPanelManager.instance.BringIn(panel);
 	}
 }
 
