@@ -133,6 +133,10 @@ public class RideTests : GameTest
 	{
 		StartLevel(0);
 		Controller c = Controller.sharedController;
+		Transform bonus = Find<Bonus>().transform;
+		Vector3 at = bonus.position;
+		Ride.Frame();
+		Assert.NotEqual(at, bonus.position);
 		PlayerLoop.KeyDown(Throttle);
 		Assert.True(Ride.Run(() => Controller.checkpointInfo != null, 1000));
 		PlayerLoop.KeyUp(Throttle);
@@ -362,8 +366,10 @@ public class RideTests : GameTest
 			girl.animation.AddClip(new AnimationClip(1f), clip);
 		girl.gameObject.AddComponent<BoxCollider>();
 		girl.gameObject.AddComponent<Cheater>();
+		girl.gameObject.AddComponent<MeshRenderer>();
 		Cheater unlock = Scenes.Make<Cheater>("Unlock", null);
 		unlock.gameObject.AddComponent<BoxCollider>();
+		unlock.gameObject.AddComponent<MeshRenderer>();
 		unlock.gameObject.AddComponent<Unlocker>();
 		AnimationTrigger wave = Scenes.Make<AnimationTrigger>("Wave", null);
 		wave.girl = girl;
@@ -378,8 +384,6 @@ public class RideTests : GameTest
 		Assert.True(girl.animation["start"].enabled);
 		Assert.Null(wave.GetComponent<AnimationTrigger>());
 		camera.transform.position = new Vector3(0, 1, -10);
-		Send(girl, "OnBecameVisible");
-		Send(unlock, "OnBecameVisible");
 		Vector2 at = ScreenPoint(camera, Vector3.zero);
 		for (int i = 0; i < 4; i++)
 			Tapped(at);

@@ -170,7 +170,8 @@ namespace UnityEngine
 			return done();
 		}
 
-		/// One frame: Start, FixedUpdate, Update, coroutines, Invoke timers, LateUpdate, OnGUI, end of frame, destroys, scene load.
+		/// One frame: Start, FixedUpdate, Update, coroutines, Invoke timers, LateUpdate, visibility, OnGUI, end of frame,
+		/// destroys, scene load.
 		public static void Frame()
 		{
 			inFrame = true;
@@ -191,6 +192,7 @@ namespace UnityEngine
 			ResumeCoroutines(c => c.advancedFrame != frameCount && Ready(c));
 			RunInvokes();
 			Each("LateUpdate");
+			Visibility();
 			Labels.Clear();
 			Each("OnGUI");
 			ResumeCoroutines(c => c.wait is WaitForEndOfFrame);
@@ -244,6 +246,20 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in live)
 				if (m.running && !m.destroyed)
 					Messages.Call(m, message);
+		}
+
+		/// Rendering's messages (no culling: a live, enabled renderer on an active object is visible while isVisible
+		/// holds): OnBecameVisible once it comes into view, OnBecameInvisible once it leaves, to its object's scripts.
+		static void Visibility()
+		{
+			foreach (GameObject go in objects.ToArray())
+				foreach (Component c in go.components.ToArray())
+					if (c is Renderer r && r && r.reportedVisible != (r.enabled && r.isVisible && go.activeInHierarchy)) {
+						r.reportedVisible = !r.reportedVisible;
+						foreach (Component s in go.components.ToArray())
+							if (s is MonoBehaviour m && m && m.awoken)
+								Messages.Call(m, r.reportedVisible ? "OnBecameVisible" : "OnBecameInvisible");
+					}
 		}
 
 		static void RunInvokes()

@@ -10,6 +10,8 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material sharedMaterial;
 		[NonSerialized] bool ownMaterial;
+		/// Whether OnBecameVisible was the last visibility message sent (PlayerLoop's pass).
+		[NonSerialized] internal bool reportedVisible;
 
 		/// Visible to a camera; the host sets it (default true).
 		public bool isVisible { get; set; } = true;
