@@ -110,6 +110,7 @@ public class RideTests : GameTest
 		Ride.Frames(90);
 		Assert.Equal("gear3", engine.clip.name);
 		PlayerLoop.KeyUp(Throttle);
+		Assert.Contains(Object.FindObjectsOfType(typeof(MeshFilter)), m => m.name == "Track" && ((MeshFilter)m).mesh.vertices.Length > 4);
 
 		Rigidbody wheel = bike.rearWheel;
 		Wheel w = wheel.GetComponent<Wheel>();
