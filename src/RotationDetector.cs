@@ -47,6 +47,7 @@ public class RotationDetector : MonoBehaviour
 			Messenger<string>.Invoke("Notification", Strings.Get("Flip") + " x" + turns);
 		}
 		accumulated = 0.0f;
+		angle = pitch();
 	}
 
 	// The angle of the forward vector in the y-z plane, in degrees (-180..180).

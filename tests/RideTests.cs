@@ -169,15 +169,18 @@ public class RideTests : GameTest
 		PlayerLoop.KeyDown(Throttle);
 		Ride.Run(() => c.distanceTime > 0.5f, 500);
 		PlayerLoop.KeyUp(Throttle);
-		float before = c.distanceTime;
-		for (int i = 1; i <= 13; i++) {
-			c.bike.transform.rotation = Quaternion.AngleAxis(30f * i, Vector3.right);
-			PlayerLoop.Frame();
+		// Two jumps turned by hand in the air (25 frames), then 30 frames to land (Ride sets the bike upright).
+		foreach (int turns in new[] { 1, 2 }) {
+			float before = c.distanceTime, angle = turns == 1 ? 390f : 745f;
+			c.bike.rigidbody.velocity += Vector3.up * 5f;
+			for (int i = 1; i <= 25; i++) {
+				c.bike.transform.rotation = Quaternion.AngleAxis(angle / 25 * i, Vector3.right);
+				Ride.Frame();
+			}
+			Ride.Frames(30);
+			Near(before + 55 * PlayerLoop.Step - 2f * turns, c.distanceTime);
+			Assert.Contains(Gui.instance.GetComponentsInChildren<SpriteText>(), t => t.Text == "Flip x" + turns);
 		}
-		Rigidbody wheel = c.bike.frontWheel;
-		Send(wheel, "OnCollisionEnter", Contact(wheel.collider, Vector3.zero, wheel.transform.position));
-		Near(before + 13 * PlayerLoop.Step - 2f, c.distanceTime);
-		Assert.Contains(Gui.instance.GetComponentsInChildren<SpriteText>(), t => t.Text == "Flip x1");
 	}
 
 	[Fact]
