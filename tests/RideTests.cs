@@ -110,6 +110,7 @@ public class RideTests : GameTest
 		Ride.Frames(90);
 		Assert.Equal("gear3", engine.clip.name);
 		PlayerLoop.KeyUp(Throttle);
+		Assert.Contains(Object.FindObjectsOfType(typeof(MeshFilter)), m => m.name == "Track" && ((MeshFilter)m).mesh.vertices.Length > 4);
 
 		Rigidbody wheel = bike.rearWheel;
 		Wheel w = wheel.GetComponent<Wheel>();
@@ -133,6 +134,10 @@ public class RideTests : GameTest
 	{
 		StartLevel(0);
 		Controller c = Controller.sharedController;
+		Transform bonus = Find<Bonus>().transform;
+		Vector3 at = bonus.position;
+		Ride.Frame();
+		Assert.NotEqual(at, bonus.position);
 		PlayerLoop.KeyDown(Throttle);
 		Assert.True(Ride.Run(() => Controller.checkpointInfo != null, 1000));
 		PlayerLoop.KeyUp(Throttle);
@@ -164,15 +169,18 @@ public class RideTests : GameTest
 		PlayerLoop.KeyDown(Throttle);
 		Ride.Run(() => c.distanceTime > 0.5f, 500);
 		PlayerLoop.KeyUp(Throttle);
-		float before = c.distanceTime;
-		for (int i = 1; i <= 13; i++) {
-			c.bike.transform.rotation = Quaternion.AngleAxis(30f * i, Vector3.right);
-			PlayerLoop.Frame();
+		// Two jumps turned by hand in the air (25 frames), then 30 frames to land (Ride sets the bike upright).
+		foreach (int turns in new[] { 1, 2 }) {
+			float before = c.distanceTime, angle = turns == 1 ? 390f : 745f;
+			c.bike.rigidbody.velocity += Vector3.up * 5f;
+			for (int i = 1; i <= 25; i++) {
+				c.bike.transform.rotation = Quaternion.AngleAxis(angle / 25 * i, Vector3.right);
+				Ride.Frame();
+			}
+			Ride.Frames(30);
+			Near(before + 55 * PlayerLoop.Step - 2f * turns, c.distanceTime);
+			Assert.Contains(Gui.instance.GetComponentsInChildren<SpriteText>(), t => t.Text == "Flip x" + turns);
 		}
-		Rigidbody wheel = c.bike.frontWheel;
-		Send(wheel, "OnCollisionEnter", Contact(wheel.collider, Vector3.zero, wheel.transform.position));
-		Near(before + 13 * PlayerLoop.Step - 2f, c.distanceTime);
-		Assert.Contains(Gui.instance.GetComponentsInChildren<SpriteText>(), t => t.Text == "Flip x1");
 	}
 
 	[Fact]
@@ -362,8 +370,10 @@ public class RideTests : GameTest
 			girl.animation.AddClip(new AnimationClip(1f), clip);
 		girl.gameObject.AddComponent<BoxCollider>();
 		girl.gameObject.AddComponent<Cheater>();
+		girl.gameObject.AddComponent<MeshRenderer>();
 		Cheater unlock = Scenes.Make<Cheater>("Unlock", null);
 		unlock.gameObject.AddComponent<BoxCollider>();
+		unlock.gameObject.AddComponent<MeshRenderer>();
 		unlock.gameObject.AddComponent<Unlocker>();
 		AnimationTrigger wave = Scenes.Make<AnimationTrigger>("Wave", null);
 		wave.girl = girl;
@@ -378,8 +388,6 @@ public class RideTests : GameTest
 		Assert.True(girl.animation["start"].enabled);
 		Assert.Null(wave.GetComponent<AnimationTrigger>());
 		camera.transform.position = new Vector3(0, 1, -10);
-		Send(girl, "OnBecameVisible");
-		Send(unlock, "OnBecameVisible");
 		Vector2 at = ScreenPoint(camera, Vector3.zero);
 		for (int i = 0; i < 4; i++)
 			Tapped(at);
