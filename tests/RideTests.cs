@@ -446,29 +446,21 @@ public class RideTests : GameTest
 	public void XPPanelMovesFocusWithArrowsAndReturnPressesOnKeyboardPhonesOnly()
 	{
 		StartToMenu();
-		YesNoPanel yesNo = YesNoPanel.Find();
-		bool? answer = null;
-		yesNo.Quest("Sure?", a => answer = a);
-		UIButton yes = Ride.Button("Yes"), no = Ride.Button("No");
-		yes.transform.localPosition = new Vector3(-50, 0, 0);
-		no.transform.localPosition = new Vector3(50, 0, 0);
+		Assert.Null(Find<XPPanel>());
+		// A keyboard phone from here: the Levels page keeps its XPPanel, focused on level 1 once the buttons are laid.
 		SystemInfo.deviceModel = "SonyEricsson R800i";
-		XPPanel xp = yesNo.panel.gameObject.AddComponent<XPPanel>();
-		Ride.Frame();
-		Assert.Same(yes, xp.current);
+		Ride.Tap("Play");
+		PlayerLoop.Seconds(1);
+		XPPanel xp = Find<XPPanel>();
+		Assert.Equal(0, xp.current.GetComponent<LevelButton>().levelIndex);
+		Assert.Equal(Color.red, xp.current.color);
 		PlayerLoop.KeyDown(KeyCode.RightArrow);
 		Ride.Frame();
 		PlayerLoop.KeyUp(KeyCode.RightArrow);
-		Assert.Same(no, xp.current);
+		Assert.Equal(1, xp.current.GetComponent<LevelButton>().levelIndex);
 		PlayerLoop.KeyDown(KeyCode.Return);
 		Ride.Frames(2);
 		PlayerLoop.KeyUp(KeyCode.Return);
-		Assert.False(answer);
-
-		SystemInfo.deviceModel = "Nexus One";
-		GameObject panel = UIPanelManager.instance.CurrentPanel.gameObject;
-		panel.AddComponent<XPPanel>();
-		Ride.Frame();
-		Assert.Null(panel.GetComponent<XPPanel>());
+		Assert.True(Ride.Run(() => Application.loadedLevelName == "Level2", 10));
 	}
 }

@@ -1,8 +1,8 @@
 // The start, the host's part: does physics' part for a session or a test (there is no physics engine). Each frame
 // it rolls the bike along +z at a speed that follows the throttle, lets a jump fly and land, and delivers the
 // trigger and collision messages the physics engine would (OnTriggerEnter; the wheels' OnCollisionEnter as they
-// land, OnCollisionStay each step on the land, OnCollisionExit as they leave it). Plus the taps and look-ups a
-// player's session needs.
+// land, OnCollisionStay each step on the land while time runs, OnCollisionExit as they leave it). Plus the taps and
+// look-ups a player's session needs.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -75,7 +75,7 @@ public static class Ride
 				t.rotation = Quaternion.identity;
 				body.angularVelocity = Vector3.zero;
 				Wheels("OnCollisionEnter", v);
-			} else {
+			} else if (dt > 0) {
 				Wheels("OnCollisionStay", v);
 			}
 			v.y = 0;
