@@ -14,20 +14,6 @@ public class ServicesTests : GameTest
 		return PlayerLoop.Log.FindAll(line => line.Contains(part)).Count;
 	}
 
-	static T Live<T>(string name) where T : MonoBehaviour
-	{
-		T part = Scenes.Make<T>(name, null);
-		part.gameObject.SetActiveRecursively(true);
-		return part;
-	}
-
-	static UIButton LiveButton<T>(string name) where T : MonoBehaviour
-	{
-		UIButton button = Scenes.Button<T>(name, null, "Execute");
-		button.gameObject.SetActiveRecursively(true);
-		return button;
-	}
-
 	[Fact]
 	public void FullScreenAdsFollowTheCountryTableEveryOtherReturnWithFallbacksAndFreeGames()
 	{
