@@ -1,6 +1,5 @@
 // The start, the host's part: builds the scenes the engine would load from its scene files (which we don't
 // have) and the prefabs the scripts load or copy, wiring their fields as the scenes do. The scripts stay as they are.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
