@@ -56,9 +56,11 @@ public class AarkiAndroidEventListener : MonoBehaviour
 
     private void removeFreeLevelsButton()
     {
-        Destroy(mainUnlockForFree.gameObject);
+        if (mainUnlockForFree)
+            Destroy(mainUnlockForFree.gameObject);
 
-        Destroy(levelsUnlockForFree.gameObject);
+        if (levelsUnlockForFree)
+            Destroy(levelsUnlockForFree.gameObject);
                 
     }
 }

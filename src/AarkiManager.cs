@@ -68,7 +68,7 @@ public class AarkiManager : MonoBehaviour
 		print ("********************* TokenAdsGetPointsSuccess "+ val);
 		// Points arrive as text and may be fractional; the cast truncates, e.g. "7.9" gives 7.
 		// Non-numeric text makes double.Parse throw.
-		double dValue = double.Parse(val);
+		double dValue = double.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
 		int iValue = (int)dValue;
 		print ("********************* TokenAdsGetPointsSuccess points" + iValue);
 		// The point total replaces the level count; at maxLevels or more, the unlock buttons are
@@ -87,8 +87,10 @@ public class AarkiManager : MonoBehaviour
 
 	private void removeFreeLevelsButton()
 	{
-		Destroy(mainUnlockForFree.gameObject);
+		if (mainUnlockForFree)
+			Destroy(mainUnlockForFree.gameObject);
 		
-		Destroy(levelsUnlockForFree.gameObject);
+		if (levelsUnlockForFree)
+			Destroy(levelsUnlockForFree.gameObject);
 	}
 }

@@ -29,7 +29,7 @@ public class AnimatedRider : MonoBehaviour
 	        do
 	        {
                 state = states[UnityEngine.Random.Range(0, states.Count)];
-	        } while (state.enabled);
+	        } while (state.enabled && states.Count > 1);
 	        print("start animation " + state.name);
 	        animation.Play(state.name);
 	        yield return new WaitForSeconds(state.length*1f);

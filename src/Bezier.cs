@@ -220,9 +220,8 @@ public class Bezier : MonoBehaviour
     /// </summary>
     public void Clean()
     {
-        // Divides by Length, not Length-1, so the last point ends one step short of its old z;
-        // e.g. z 0..100 over 5 points gives steps of 20, ending at 80.
-        var dist = (points[points.Length - 1].z - points[0].z)/points.Length;
+        // The last point keeps its old z; e.g. z 0..100 over 5 points gives steps of 25.
+        var dist = (points[points.Length - 1].z - points[0].z)/(points.Length - 1);
         for (var i = 1; i < points.Length; i++)
         {
             points[i] = points[i - 1] + new Vector3(0f, 0f, dist);

@@ -157,7 +157,7 @@ public class DirectTapPluginAndroid : MonoBehaviour {
 		if (onShowNotPossible != null){
 			try {
 				onShowNotPossible(System.Convert.ToInt32(cause));
-			} catch {
+			} catch (System.Exception e) when (e is System.FormatException || e is System.OverflowException) {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
 				onShowNotPossible(ShowErrorNoApplication);
 			}
@@ -183,7 +183,7 @@ public class DirectTapPluginAndroid : MonoBehaviour {
 		if (onShowNotPossible != null){
 			try {
 				onShowNotPossible(System.Convert.ToInt32(cause));
-			} catch {
+			} catch (System.Exception e) when (e is System.FormatException || e is System.OverflowException) {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
 				onShowNotPossible(ShowErrorNoApplication);
 			}
@@ -194,7 +194,7 @@ public class DirectTapPluginAndroid : MonoBehaviour {
 		if (onDismiss != null){
 			try {
 				onDismiss(System.Convert.ToInt32(cause));
-			} catch {
+			} catch (System.Exception e) when (e is System.FormatException || e is System.OverflowException) {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
 				onDismiss(DismissCloseButton);
 			}

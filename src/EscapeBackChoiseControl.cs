@@ -25,7 +25,6 @@ public class EscapeBackChoiseControl : MonoBehaviour
 
     protected void Execute()
     {
-	    // Tracks "MainMenu" without a leading slash, unlike the other back handlers.
-	    GoogleAnaylitcs.pageView("MainMenu");
+	    GoogleAnaylitcs.pageView("/MainMenu");
 	}
 }

@@ -10,6 +10,7 @@ public class Explosive : MonoBehaviour {
 	public AudioClip[] clips;
 	public bool dontDie;
 	private bool failed = false;
+	private bool exploded = false;
 	
 	// Use this for initialization
 	protected void Start () {
@@ -34,6 +35,9 @@ public class Explosive : MonoBehaviour {
 	}
 	
 	public void Explode() {
+		if(exploded)
+			return;
+		exploded = true;
 		var trans = transform;
 
 		var emitter = (ParticleEmitter)Instantiate(emitterSource, trans.position, Quaternion.identity);

@@ -23,8 +23,8 @@ public class HingeJointCreator : MonoBehaviour {
         joint.axis = axis;
         joint.anchor = anchor;
 
-        joint.lowTwistLimit = new SoftJointLimit() { limit = 20 };
-        joint.highTwistLimit = new SoftJointLimit() { limit = -20 };
+        joint.lowTwistLimit = new SoftJointLimit() { limit = -20 };
+        joint.highTwistLimit = new SoftJointLimit() { limit = 20 };
 
         joint.swing1Limit = new SoftJointLimit() { limit = 45 };
         joint.swing2Limit = new SoftJointLimit() { limit = 45 };

@@ -37,6 +37,8 @@ public class Loader : MonoBehaviour {
 		text.Text = "Download levels...";
 		
 		yield return download;
+		if (download.error != null)
+			yield break;
 		
 		text.Text = "Done!";
 		message.gameObject.SetActiveRecursively(false);

@@ -38,15 +38,15 @@ public static class Strings
 					string[] pair = item.Split('=');
 					if (pair.Length >= 2)
 					{
-						// Keys are lowercased and trimmed to match Get; a duplicate key makes Add
-						// throw.
-						localized.Add(pair[0].ToLower().Trim(), pair[1]);
+						// Keys are lowercased and trimmed to match Get; a repeated key keeps its last
+						// text.
+						localized[pair[0].ToLower().Trim()] = pair[1];
 					}
 					else if (pair.Length == 1)
 					{
 						// A line without '=' maps to itself, including blank lines giving an empty
 						// key.
-						localized.Add(pair[0].ToLower().Trim(), pair[0]);
+						localized[pair[0].ToLower().Trim()] = pair[0];
 					}
 				}
 			}

@@ -108,7 +108,7 @@ public class Tracker : MonoBehaviour
 				var p = contacts[i].point + contacts[i].normal * 0.02f;
 				p.x -= dist;
 				verts[i * 2] = p;
-				p.x += dist;
+				p.x += dist * 2;
 				verts[i * 2 + 1] = p;
 				if (i > 0)
 				{

@@ -43,6 +43,7 @@ public abstract class GameTest : IDisposable
 	/// The main menu after the loader, with the first start's control choice answered (on-screen buttons).
 	protected static void StartToMenu()
 	{
+		LocalServer.Reply("levels.unity3d", "bundle");
 		Application.LoadLevel("Loader");
 		Assert.True(Ride.Run(() => Application.loadedLevelName == ProductInfo.Instance.mainScene && Ride.Panel() != null, 3000));
 		Ride.Frames(20);

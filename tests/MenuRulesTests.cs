@@ -121,7 +121,7 @@ public class MenuRulesTests : GameTest
 	[Fact]
 	public void StringsKeysAreLowerCasedAndTrimmedTextEndsAtTheNextEqualsNoFileGivesTheKey()
 	{
-		strings = MenuTests.UseStrings(SystemLanguage.French, "  Start Game =Jouer=maintenant\nQuit=Quitter\n");
+		strings = MenuTests.UseStrings(SystemLanguage.French, "  Start Game =Jouer=maintenant\nQuit=Quit\n\nQuit=Quitter\n\n");
 		Assert.Equal("Jouer", Strings.Get("start game"));
 		Assert.Equal("Quitter", Strings.Get(" QUIT "));
 		Application.systemLanguage = SystemLanguage.Italian;

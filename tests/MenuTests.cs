@@ -20,7 +20,7 @@ public class MenuTests : GameTest
 
 	[Theory]
 	[InlineData(true)]
-	[InlineData(false)] // no reply: the download fails (404) and the loader goes on all the same
+	[InlineData(false)] // no reply: the download fails (404), the loader shows the error and stays
 	public void LoaderQuitsOnEscapeAndOpensTheMainSceneAfterTheDownload(bool served)
 	{
 		if (served)
@@ -29,9 +29,9 @@ public class MenuTests : GameTest
 		Loader loader = (Loader)Object.FindObjectOfType(typeof(Loader));
 		Press(KeyCode.Escape);
 		Assert.True(Logged("Application.Quit"));
-		Assert.True(Ride.Run(() => Application.loadedLevelName == ProductInfo.Instance.mainScene, 10));
-		Assert.False(loader);
-		Assert.Equal("Wait a moment, please...", loader.text.Text);
+		Assert.Equal(served, Ride.Run(() => Application.loadedLevelName == ProductInfo.Instance.mainScene, 50));
+		Assert.Equal(served, !loader);
+		Assert.Equal(served ? "Wait a moment, please..." : "404 Not Found", loader.text.Text);
 	}
 
 	[Fact]
@@ -289,6 +289,7 @@ public class MenuTests : GameTest
 	{
 		PlayerLoop.Reset();
 		Scenes.Register();
+		LocalServer.Reply("levels.unity3d", "bundle");
 		Application.LoadLevel("Loader");
 		Assert.True(Ride.Run(() => Application.loadedLevelName == ProductInfo.Instance.mainScene && Ride.Panel() != null, 100));
 		Ride.Frames(20);

@@ -102,7 +102,7 @@ public class RideRulesTests : GameTest
 		bezier.points = new[] { new Vector3(1, 2, 0), new Vector3(5, 0, 37), new Vector3(0, 9, 50), new Vector3(3, 3, 61), new Vector3(0, 0, 100) };
 		bezier.Clean();
 		for (int i = 0; i < 5; i++)
-			Near(new Vector3(1, 2, 20 * i), bezier.points[i]);
+			Near(new Vector3(1, 2, 25 * i), bezier.points[i]);
 	}
 
 	[Fact]

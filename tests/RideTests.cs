@@ -121,7 +121,7 @@ public class RideTests : GameTest
 		Assert.Contains(SoundQueue.Instance.sources, s => s.clip.name.StartsWith("RearWheel hit"));
 		PlayerLoop.Frame();
 		Assert.Contains(Object.FindObjectsOfType(typeof(MeshFilter)), m => m.name == "Track"
-			&& ((MeshFilter)m).mesh.vertices.Length == 4 && (((MeshFilter)m).mesh.vertices[1] - new Vector3(0, 0.02f, 70)).magnitude < 0.01f);
+			&& ((MeshFilter)m).mesh.vertices.Length == 4 && (((MeshFilter)m).mesh.vertices[1] - new Vector3(0.1f, 0.02f, 70)).magnitude < 0.01f);
 		Send(wheel, "OnCollisionEnter", Contact(wheel.collider, new Vector3(0, 0, 1), point));
 		Assert.False(w.dirt.emit);
 
@@ -329,8 +329,8 @@ public class RideTests : GameTest
 		CharacterJoint joint = hinged.GetComponent<CharacterJoint>();
 		Assert.Same(catapult, joint.connectedBody);
 		Assert.Equal(new Vector3(1, 2, 3), hinged.transform.position);
-		Assert.Equal(20f, joint.lowTwistLimit.limit);
-		Assert.Equal(-20f, joint.highTwistLimit.limit);
+		Assert.Equal(-20f, joint.lowTwistLimit.limit);
+		Assert.Equal(20f, joint.highTwistLimit.limit);
 		Assert.Equal(45f, joint.swing2Limit.limit);
 		Assert.False(hinge);
 		float y = spinner.angularVelocity.y;
@@ -401,7 +401,13 @@ public class RideTests : GameTest
 		Assert.True(rider.isPlaying);
 
 		Assert.True(text.renderer.material.color.a > 0.9f && text.transform.position.y > 0.5f);
-		PlayerLoop.Seconds(3f);
+		// A rider with one looping clip plays it again after each wait (run under a time bound: it must not hang).
+		Animation lone = Scenes.Make<Animation>("Lone rider", null, 0, 0, 50);
+		lone.AddClip(new AnimationClip(0.5f) { wrapMode = WrapMode.Loop }, "ride");
+		lone.gameObject.AddComponent<AnimatedRider>();
+		lone.gameObject.SetActiveRecursively(true);
+		Assert.True(System.Threading.Tasks.Task.Run(() => PlayerLoop.Seconds(3f)).Wait(20000));
+		Assert.True(PlayerLoop.Log.FindAll(line => line.Contains("start animation ride")).Count > 2);
 		Assert.False(text);
 	}
 

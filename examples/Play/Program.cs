@@ -10,6 +10,12 @@ public static class Program
 {
 	public static int Main()
 	{
+		// Without a proxy setting, the level bundle that the loader needs comes from a server on this machine; every
+		// other address answers 404, as offline.
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HTTP_PROXY"))) {
+			LocalServer.Start();
+			LocalServer.Reply("levels.unity3d", "bundle");
+		}
 		Scenes.Register();
 		Application.LoadLevel("Loader");
 		string menu = ProductInfo.Instance.mainScene;

@@ -177,7 +177,7 @@ public static class Scenes
 		Loader loader = Make<Loader>("Loader", null);
 		loader.bar = Make<UIProgressBar>("Bar", loader.transform, 0, -40);
 		loader.text = Text("Text", loader.transform, "Download levels...");
-		loader.message = Text("Message", loader.transform, "The first start downloads the levels, please wait.");
+		loader.message = Text("Message", loader.transform, "Downloading the levels needs an internet connection.");
 		Make<AndroidInApp>("AndroidInApp", null);
 		Wake();
 	}

@@ -1,5 +1,6 @@
-// Test helper: a web server on this machine that every WWW request of the game reaches through the HTTP proxy
-// setting, so no call leaves the machine. A test serves a reply for a part of a URL; anything else answers 404.
+// Stand-in for the game's file server: a web server on this machine that every WWW request of the game reaches
+// through the HTTP proxy setting, so no call leaves the machine. The start and the tests serve a reply for a part of
+// a URL (the level bundle, an ad table); anything else answers 404.
 using System;
 using System.Collections.Generic;
 using System.Net;
