@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Screen flash source named by GuiGame.flashSource; its screenshot code is empty in the first commit.
+/// Screen flash source named by GuiGame.flashSource; it has no behaviour of its own.
 /// </summary>
 public class Flash : MonoBehaviour
 {

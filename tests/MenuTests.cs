@@ -1,4 +1,5 @@
-// The menu side's jobs (1-4, 9-12 of shared/JOBS.md), one short test each, played from the start's scenes.
+// The menu side: loading, the main menu and its pages, levels, pausing, sound and the first-start prompts, one short
+// test each, played from the start's scenes.
 using System;
 using System.IO;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Jobs 5-8, 20 and the dialogs of 21: riding, bonuses and flips, falling, finishing, the level props, the messages.
+// Riding, bonuses and flips, falling, finishing, the level props and the message dialogs.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The service jobs (13-19, 22): ads, house ads, country detection, offer walls, billing, Play Games and the extras,
+// The services: ads, house ads, country detection, offer walls, billing, Play Games and the extras,
 // each run from the start's main menu (or objects built as a scene would have them) through the game's own classes.
 using System.IO;
 using UnityEngine;
