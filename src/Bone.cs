@@ -9,7 +9,7 @@ public class Bone : MonoBehaviour
 	}
 	
 	protected void OnCollisionEnter(Collision coll) {
-		if (rider && coll.gameObject.layer==10) {
+		if (rider && coll.gameObject.layer==Const.Land) {
 			
 			rider.OnBoneCollision(coll);
 		}

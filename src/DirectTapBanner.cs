@@ -9,7 +9,7 @@ public class DirectTapBanner : AdBanner
 	/// </summary>
 	public DirectTapBanner()
 	{
-		new DirectTapPluginAndroid.Starter("YOUR_DIRECTTAP_APP_KEY").SetIconPosition("'top'")
+		new DirectTapPluginAndroid.Starter("YOUR_DIRECTTAP_APP_KEY").SetIconPosition(DirectTapPluginAndroid.IconPositionTop)
 			.SetIconNumber(6).Start();
 	}
 	

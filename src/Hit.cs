@@ -13,7 +13,7 @@ public class Hit : MonoBehaviour
 	
 	protected void OnCollisionEnter(Collision coll) 
 	{
-		if (coll.gameObject.layer != 8) 
+		if (coll.gameObject.layer != Const.Rider) 
 	    {
 			if (coll.impactForceSum.sqrMagnitude > 9) 
 		    {

@@ -53,10 +53,9 @@ public class PackagesController : MonoBehaviour {
 		// With zero packages pagesCount is 0, so next stays disabled.
 		nextButton.controlIsEnabled = (page < pagesCount - 1);
 		
-		// The 4 here must match cells for the index math below.
-		for(int i = 0; page*4 + i < ProductInfo.Instance.packages.Length && i < cells; i++) {
-			int col = i%2;
-			int row = i/2;
+		for(int i = 0; page*cells + i < ProductInfo.Instance.packages.Length && i < cells; i++) {
+			int col = i%cols;
+			int row = i/cols;
 			var packageButton = (UIButton)Instantiate(packageButtonSource);
 			packageButton.transform.parent = transform;
 			// Cells are 100 apart horizontally and 60 vertically, centred on this object: the
