@@ -32,7 +32,7 @@ public class AnimatedRider : MonoBehaviour
 	        } while (state.enabled && states.Count > 1);
 	        print("start animation " + state.name);
 	        animation.Play(state.name);
-	        yield return new WaitForSeconds(state.length*1f);
+	        yield return new WaitForSeconds(state.length);
 	    }
 	}
 }

@@ -154,7 +154,7 @@ public class App : MonoBehaviour
                 reLoadLevel = false;
 					print ("load level loaded level");
 					GoogleAnaylitcs.trackEvent ("start level "+(currentLevel+1),"0");
-					GoogleAnaylitcs.pageView ("/Level"+(currentLevel+1)+"");
+					GoogleAnaylitcs.pageView ("/Level"+(currentLevel+1));
                 Application.LoadLevel(CurrentLevel.name);
             }
 		} else {
@@ -188,8 +188,7 @@ public class App : MonoBehaviour
 			print ("passed level is = "+CurrentPackage.PassedLevel);
 			int num = CalculateScores();
 			print ("All scores = "+num);
-			float Time = (time);
-			int timeInt = (int)Time;
+			int timeInt = (int)time;
 			GoogleAnaylitcs.trackEvent ("Finish Level "+(CurrentLevelIndex+1),""+timeInt);
 
 			PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",num);

@@ -41,7 +41,6 @@ public class Bonus : MonoBehaviour {
 		
 	
 	private IEnumerator animaete() {
-		var trans = transform;
 		while(true) {
 			// Bobs 0.3 units up and down around the start position and turns 50 degrees a second.
 			_transform.position = origin + new Vector3(0, Mathf.Sin(Time.time*2)*.3f, 0);

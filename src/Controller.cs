@@ -117,8 +117,7 @@ public class Controller : MonoBehaviour
 		
 		if(!UserPrefs.Buttons)
 		{
-			Vector3 acceleration = Vector3.zero;
-			acceleration = Input.acceleration;
+			Vector3 acceleration = Input.acceleration;
 			if (Screen.orientation == ScreenOrientation.LandscapeRight) {
 				acceleration.y = -acceleration.y;
 			}
@@ -220,8 +219,7 @@ public class Controller : MonoBehaviour
 
 	
 		started = false;
-				int score = Points;
-		App.SharedApp.FinishCurrentLevel (score, distanceTime, bonusCount, distanceBonus);
+		App.SharedApp.FinishCurrentLevel (Points, distanceTime, bonusCount, distanceBonus);
 
 			
 		Messenger<Bike>.Invoke("Finished",bike);

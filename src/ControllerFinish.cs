@@ -17,7 +17,7 @@ public class ControllerFinish : MonoBehaviour {
     public void StartFinish() {
 
 		string levelString = "Level" + (App.CurrentLevelIndex + 1);
-		GoogleAnaylitcs.pageView("/" + levelString + "" + "/FinishMenu");
+		GoogleAnaylitcs.pageView("/" + levelString + "/FinishMenu");
 		GoogleAnaylitcs.trackEvent("Finish level " + (App.CurrentLevelIndex + 1), App.numberOfDeathInLevel + string.Empty);
 
         Time.timeScale = 1;

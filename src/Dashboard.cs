@@ -42,7 +42,7 @@ public class Dashboard : MonoBehaviour
 				
                 if (passed)
 	            {
-					float delta = (float) points - (float) oldPoints;
+					float delta = points - oldPoints;
 					string sign = "+";
 					if (delta < 0)
 	                {

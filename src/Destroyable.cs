@@ -44,15 +44,14 @@ public class Destroyable : MonoBehaviour {
 				// shape.
 				if(emitterFilter) {
 					foreach(var filter in gameObject.GetComponentsInChildren<MeshFilter>()) {
-						var meshFilter = filter;
 						var e = (ParticleEmitter)Instantiate(emitter);
 						var t = e.transform;
-						t.parent = meshFilter.transform;
+						t.parent = filter.transform;
 						t.localScale = Vector3.one;
 						t.localPosition = Vector3.zero;
 						t.localRotation = Quaternion.identity;
 						var f = e.GetComponent<MeshFilter>();
-						f.sharedMesh = meshFilter.sharedMesh;
+						f.sharedMesh = filter.sharedMesh;
 						e.Emit();
 						e.emit = false;
 						e.Detach();

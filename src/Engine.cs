@@ -91,9 +91,9 @@ public class Engine : MonoBehaviour
 		
 
 		
-		float speed = (float) (time - minSpeed) / (float) (maxSpeed - minSpeed);
+		float speed = (time - minSpeed) / (maxSpeed - minSpeed);
 		
-		float targetPitch = (Mathf.Lerp(0.5f, 1, speed) + ((2 * pitch))) / 3;
+		float targetPitch = (Mathf.Lerp(0.5f, 1, speed) + 2 * pitch) / 3;
 		
 		if (currentGear != gear) 
 	    {

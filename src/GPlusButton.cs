@@ -8,7 +8,6 @@ public class GPlusButton : MonoBehaviour {
 		useGUILayout = false;
 		button = GetComponent<UIButton>();
 		originalPos = transform.localPosition;
-		transform.localPosition = originalPos;
 		button.enabled = true;
 	}
 	

@@ -10,7 +10,7 @@ public class LevelsController : MonoBehaviour {
 	
 	private int pagesCount {
 		get {
-			return Mathf.CeilToInt((float) App.CurrentPackage.levels.Length / (float) cells);
+			return Mathf.CeilToInt((float) App.CurrentPackage.levels.Length / cells);
 		}
 	}
 	

@@ -60,7 +60,7 @@ public class PackagesController : MonoBehaviour {
 			packageButton.transform.parent = transform;
 			// Cells are 100 apart horizontally and 60 vertically, centred on this object: the
 			// first sits at (-50, 30), the fourth at (50, -30).
-			packageButton.transform.localPosition = new Vector3((float)(-100f/2 + col*100), (float)(60f/2 - row*60), 0);
+			packageButton.transform.localPosition = new Vector3(-100f/2 + col*100, 60f/2 - row*60, 0);
 			var packageButtonController = packageButton.GetComponent<PackageButton>();
 			packageButtonController.packageIndex = page*cells + i;
 			packageButton.Text = "Pack " + (packageButtonController.packageIndex + 1);
@@ -72,7 +72,6 @@ public class PackagesController : MonoBehaviour {
 	protected void PackageButtonPressed(PackageButton button) {
 		print("Package button pressed " + button.packageIndex);
 		
-		UIPanelManager panelManager = ComponentHelper.GetParentComponent<UIPanelManager>(this);
         App.CurrentPackageIndex = button.packageIndex;
         UIPanelManager.instance.BringIn("Levels");
 	}
