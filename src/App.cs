@@ -186,12 +186,12 @@ public class App : MonoBehaviour
 			CurrentPackage.PassedLevel = Mathf.Max(CurrentPackage.PassedLevel, CurrentLevelIndex);
 
 			print ("passed level is = "+CurrentPackage.PassedLevel);
-			int num = CalculateScores();
-			print ("All scores = "+num);
+			int scores = CalculateScores();
+			print ("All scores = "+scores);
 			int timeInt = (int)time;
 			GoogleAnaylitcs.trackEvent ("Finish Level "+(CurrentLevelIndex+1),""+timeInt);
 
-			PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",num);
+			PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",scores);
 
 		}
     }

@@ -205,11 +205,11 @@ public class Bezier : MonoBehaviour
         for (var part = 0; part*3 < points.Length - 3; part++)
         {
             const float delta = 0.05f;
-            var p1 = 0f;
+            var prevT = 0f;
             for (var t = delta; t < 1f; t += delta)
             {
-                Gizmos.DrawLine(Evaluate(part, p1), Evaluate(part, t));
-                p1 += delta;
+                Gizmos.DrawLine(Evaluate(part, prevT), Evaluate(part, t));
+                prevT += delta;
             }
         }
     }

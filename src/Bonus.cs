@@ -32,7 +32,7 @@ public class Bonus : MonoBehaviour {
 	}
 	
 	protected void OnBecameVisible() {
-		StartCoroutine(animaete());
+		StartCoroutine(animate());
 	}
 	
 	protected void OnBecameInvisible() {
@@ -40,7 +40,7 @@ public class Bonus : MonoBehaviour {
 	}
 		
 	
-	private IEnumerator animaete() {
+	private IEnumerator animate() {
 		while(true) {
 			// Bobs 0.3 units up and down around the start position and turns 50 degrees a second.
 			_transform.position = origin + new Vector3(0, Mathf.Sin(Time.time*2)*.3f, 0);

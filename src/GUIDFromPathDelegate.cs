@@ -1,4 +1,4 @@
 /// <summary>
-/// Gives a GUID for a path, despite the parameter name.
+/// Gives the GUID for a path.
 /// </summary>
-public delegate string GUIDFromPathDelegate(string guid);
+public delegate string GUIDFromPathDelegate(string path);

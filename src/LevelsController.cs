@@ -57,16 +57,16 @@ public class LevelsController : MonoBehaviour {
 			
 			button.transform.localPosition = new Vector3 (gridSize.x * (-(cols-1)/2f) + col * gridSize.x, 
 			                                              gridSize.y * ((rows-1)/2f) - row * gridSize.y, 0);
-			LevelButton l = button.GetComponent<LevelButton>();
-			l.levelIndex = page * cells + n;
-			button.Text = (l.levelIndex + 1).ToString();
+			LevelButton levelButton = button.GetComponent<LevelButton>();
+			levelButton.levelIndex = page * cells + n;
+			button.Text = (levelButton.levelIndex + 1).ToString();
 			
 			
-			if (App.CurrentPackage.PassedLevel + 1 == l.levelIndex) {
+			if (App.CurrentPackage.PassedLevel + 1 == levelButton.levelIndex) {
 				button.spriteText.SetColor(Color.red);
 			}
 			
-			else if (App.CurrentPackage.PassedLevel < l.levelIndex) 
+			else if (App.CurrentPackage.PassedLevel < levelButton.levelIndex) 
 			{
 				button.spriteText.SetColor(Color.gray);
 				if(ProductInfo.Instance.isDemo == false){

@@ -1,4 +1,4 @@
 /// <summary>
-/// Maps a GUID to a path, despite the parameter name.
+/// Maps a GUID to a path.
 /// </summary>
-public delegate string PathFromGUIDDelegate(string path);
+public delegate string PathFromGUIDDelegate(string guid);

@@ -23,18 +23,18 @@ public class popup : MonoBehaviour
 	
 	private void show() 
 	{
-		int nTemp = PlayerPrefs.GetInt("AppUses", 0);
+		int appUses = PlayerPrefs.GetInt("AppUses", 0);
 		
 		// Counter stops at 6 after showing, so the dialog never appears again.
-		if (nTemp == 5)
+		if (appUses == 5)
 		{
 			rateUs();
 			PlayerPrefs.SetInt("AppUses", 6);
 		}
-		else if (nTemp < 5)
+		else if (appUses < 5)
 		{
-			++nTemp;
-			PlayerPrefs.SetInt("AppUses", nTemp);
+			++appUses;
+			PlayerPrefs.SetInt("AppUses", appUses);
 		}
 	}
 		
