@@ -40,13 +40,19 @@ public abstract class GameTest : IDisposable
 		Assert.Empty(PlayerLoop.Errors);
 	}
 
-	/// The main menu after the loader, with the first start's control choice answered (on-screen buttons).
-	protected static void StartToMenu()
+	/// The loader, served the level bundle, run up to the main scene's first panels.
+	protected static void LoadToMenu()
 	{
 		LocalServer.Reply("levels.unity3d", "bundle");
 		Application.LoadLevel("Loader");
 		Assert.True(Ride.Run(() => Application.loadedLevelName == ProductInfo.Instance.mainScene && Ride.Panel() != null, 3000));
 		Ride.Frames(20);
+	}
+
+	/// The main menu after the loader, with the first start's control choice answered (on-screen buttons).
+	protected static void StartToMenu()
+	{
+		LoadToMenu();
 		if (Ride.Panel() == "ChoiseControl")
 			Ride.Tap("Buttons");
 		Ride.Frames(5);

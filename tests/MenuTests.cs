@@ -290,10 +290,7 @@ public class MenuTests : GameTest
 	{
 		PlayerLoop.Reset();
 		Scenes.Register();
-		LocalServer.Reply("levels.unity3d", "bundle");
-		Application.LoadLevel("Loader");
-		Assert.True(Ride.Run(() => Application.loadedLevelName == ProductInfo.Instance.mainScene && Ride.Panel() != null, 100));
-		Ride.Frames(20);
+		LoadToMenu();
 	}
 
 	static T[] All<T>()
